@@ -134,8 +134,10 @@ public class ClgResultPanel : BasePanel
     {
         OnEnter();
 
-        // Reset first so a level missing from the table gives no diamonds.
+        // Reset first so a level missing from the table gives no diamonds, and a level pays no
+        // coins left from an earlier endless run.
         rewardDiamondNum = 0;
+        rewardCoinNum = 0;
         roadData data = Table<roadData>.Find(GameData.Instance.currentLevelID);
         if (data != null) { rewardDiamondNum = (decimal)data.diamonds; }
         rewardBtn.gameObject.SetActive(true);
