@@ -1,6 +1,5 @@
 // Stand-in for Unity's math and time helpers (UnityEngine): Time, Mathf, Random, Vector3, Color, Debug.
 using System;
-using System.Globalization;
 
 namespace UnityEngine;
 
@@ -18,9 +17,6 @@ public static class Mathf
     public static float Abs(float f) => Math.Abs(f);
     public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
     public static float Max(float a, float b) => a > b ? a : b;
-    public static float Min(float a, float b) => a < b ? a : b;
-    public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-    public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0, 1);
 }
 
 /// <summary>Random numbers.</summary>
@@ -29,7 +25,6 @@ public static class Random
     static System.Random rng = new System.Random();
 
     public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : rng.Next(minInclusive, maxExclusive);
-    public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)rng.NextDouble() * (maxInclusive - minInclusive);
 }
 
 /// <summary>3D vector.</summary>
@@ -46,19 +41,10 @@ public struct Vector3
 
     public static Vector3 zero => new Vector3(0, 0, 0);
     public static Vector3 one => new Vector3(1, 1, 1);
-    public static Vector3 forward => new Vector3(0, 0, 1);
 
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-    public static bool operator ==(Vector3 a, Vector3 b) => Distance(a, b) < 1e-5f;
-    public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-    public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp(t, 0, 1);
-    public static float Distance(Vector3 a, Vector3 b) => (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z));
-
-    public override bool Equals(object other) => other is Vector3 v && x == v.x && y == v.y && z == v.z;
-    public override int GetHashCode() => HashCode.Combine(x, y, z);
-    public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
 }
 
 /// <summary>RGBA color with 0-1 components.</summary>
@@ -80,11 +66,9 @@ public struct Color
 
     public static Color black => new Color(0, 0, 0);
     public static Color white => new Color(1, 1, 1);
-    public static Color clear => new Color(0, 0, 0, 0);
 
     public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
     public static bool operator !=(Color x, Color y) => !(x == y);
-    public static Color Lerp(Color x, Color y, float t) => new Color(Mathf.Lerp(x.r, y.r, t), Mathf.Lerp(x.g, y.g, t), Mathf.Lerp(x.b, y.b, t), Mathf.Lerp(x.a, y.a, t));
 
     public override bool Equals(object other) => other is Color c && this == c;
     public override int GetHashCode() => HashCode.Combine(r, g, b, a);

@@ -12,7 +12,6 @@ namespace UnityEngine.Events
         internal List<UnityAction> list = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => list.Add(call);
-        public void RemoveAllListeners() => list.Clear();
 
         public void Invoke()
         {
