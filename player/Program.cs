@@ -121,6 +121,7 @@ public static class Program
             screen.Append("  drive: speed " + carController.speed.ToString("f0") + "/" + carController.roadMaxSpeed
                 + ", segments " + GameObject.Find("EndLessMapCreater").transform.childCount
                 + ", light " + (weather.dirLight.color == Color.black ? "dark" : "day")
+                + ", sky " + (weather.cam.backgroundColor == Color.black ? "dark" : "day")
                 + ", headlights " + (weather.light1 != null && weather.light1.gameObject.activeSelf ? "on" : "off")
                 + ", weather" + (effect.Length > 0 ? effect : " normal") + "\n");
         }

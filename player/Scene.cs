@@ -82,6 +82,7 @@ public static class Scene
         follow.target = car.transform;
         CarChallengeControl weather = Obj("CarChallengeControl", null).AddComponent<CarChallengeControl>();
         weather.cam = cam.AddComponent<Camera>();
+        weather.cam.backgroundColor = new Color(0.19f, 0.3f, 0.47f);
         weather.dirLight = Obj("Directional Light", null).AddComponent<Light>();
         weather.lightPrefab = Add<Light>("HeadLight", prefabs).gameObject;
         weather.weatherObjs = new GameObject[] { Obj("rain", weather.transform, false), Obj("snow", weather.transform, false), Obj("wind", weather.transform, false) };

@@ -44,7 +44,7 @@ public class CarChallengeControl : MonoBehaviour
     }
     public void UpdateCamColor()
     {
-        camColor = cam.backgroundColor;
+        cam.backgroundColor = camColor;
     }
     /// <summary>
     /// 更新天气
@@ -124,6 +124,7 @@ public class CarChallengeControl : MonoBehaviour
         else
         {
             dirLight.color = Color.white;
+            cam.backgroundColor = camColor;
         }
         if (light1 != null)
             light1.gameObject.SetActive(state);

@@ -32,6 +32,7 @@ public class GamePanel : BasePanel
 
     private bool isContinue = false;
     private bool isContinueTimer = false;
+    private IEnumerator continueTimer;
 
     private bool isTimer = false;
 
@@ -188,7 +189,8 @@ public class GamePanel : BasePanel
         isContinueTimer = true;
         isContinue = false;
         continuePanel.SetActive(true);
-        StartCoroutine(ContinueTimer());
+        continueTimer = ContinueTimer();
+        StartCoroutine(continueTimer);
     }
 
     /// <summary>
@@ -230,7 +232,7 @@ public class GamePanel : BasePanel
         Time.timeScale = 0f;
         MrAdManager.Instance.ShowIncent(() =>
         {
-            StopCoroutine(ContinueTimer());
+            StopCoroutine(continueTimer);
             isContinue = true;
             GameController.Instance.mapCreater.ContinueGame();
             continuePanel.gameObject.SetActive(false);

@@ -78,6 +78,7 @@ public class ShopCarItem : MonoBehaviour
             case BuyCarManager.CanBuyState.diamon:
                 diamondPriceCost = BuyCarManager.Instance.getCarDiamondPrice(carLevel);
                 diamondPrice.text = diamondPriceCost.ToString();
+                canBuy.interactable = true;
                 break;
         }
     }
@@ -136,12 +137,12 @@ public class ShopCarItem : MonoBehaviour
                 else if (SlotPanel.Instance.CreateCarItemByID(carLevel))
                 {
                     GameData.Instance.diamondsNum -= diamondPriceCost;
-                    SyncItemState();
 
                     SoundControl.Instance.PlaySoundUI("BuyCar");
                     TipManager.ins.ShowText("购买成功");
                     MrAdManager.Event("car_level", "buylevel", carLevel.ToString());
                     MrAdManager.Event("dia_buy", "buycar", diamondPriceCost.ToString());
+                    SyncItemState();
                 }
 
                 break;

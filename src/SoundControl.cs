@@ -97,6 +97,7 @@ public class SoundControl : MonoBehaviour
         ResourceManager.LoadRes("Sounds/" + s, (object[] args) =>
         {
             AudioClip clip = args[0] as AudioClip;
+            StopBG();
             BG = this.gameObject.AddComponent<AudioSource>();
             BG.loop = true;
             BG.clip = clip;
@@ -124,7 +125,7 @@ public class SoundControl : MonoBehaviour
     /// </summary>
     void Update()
     {
-        for (int i = 0; i < audioSources.Count; i++)
+        for (int i = audioSources.Count - 1; i >= 0; i--)
         {
             needToDestroy = audioSources[i];
 
@@ -147,6 +148,7 @@ public class SoundControl : MonoBehaviour
         ResourceManager.LoadRes("Sounds/" + s, (object[] args) =>
         {
             AudioClip clip = args[0] as AudioClip;
+            StopWeatherBG();
             WeatherBG = this.gameObject.AddComponent<AudioSource>();
             WeatherBG.loop = true;
             WeatherBG.clip = clip;

@@ -58,6 +58,17 @@ public class DriveTests : GameTest
         Wait(3);
         Assert.True(Shown("GamePanel"));
         Assert.False(Shown("ClgResultPanel"));
+
+        // A crash soon after a continue gets its own full countdown.
+        Car.speed = 100;
+        Frame();
+        Click("continueBtn");
+        Wait(2);
+        Car.speed = 100;
+        Frame();
+        Wait(1.5f);
+        Assert.True(Shown("continuePanel"));
+        Assert.False(Shown("ClgResultPanel"));
     }
 
     [Fact]
@@ -87,20 +98,33 @@ public class DriveTests : GameTest
     {
         Click("challengeBtn");
         CarChallengeControl weather = EndLessMapCreater.Instance.carChallenge;
+        Color sky = weather.cam.backgroundColor;
         weather.ChangeWeather(WeatherType.night);
         Wait(1.1f);
         Assert.Equal(Color.black, weather.dirLight.color);
+        Assert.Equal(Color.black, weather.cam.backgroundColor);
         Assert.True(weather.light1.gameObject.activeSelf);
 
         EndLessMapCreater.Instance.UpdateWeather();
         Wait(1.1f);
         Assert.Equal(Color.white, weather.dirLight.color);
+        Assert.Equal(sky, weather.cam.backgroundColor);
         Assert.False(weather.light1.gameObject.activeSelf);
         Assert.DoesNotContain(weather.weatherObjs, obj => obj.activeSelf);
 
         EndLessMapCreater.Instance.UpdateWeather();
         Wait(1.1f);
         Assert.True(weather.dirLight.color == Color.black || System.Array.Exists(weather.weatherObjs, obj => obj.activeSelf));
+
+        // A night level (30) and its result, then a normal level, keep the day sky.
+        Data.currentLevelID = 30;
+        Click("levelBtn");
+        Wait(1.1f);
+        Panel<ClgResultPanel>(PanelType.ClgResultPanel).ChallengeSuccess();
+        Click("ClgResultPanel/rewardBtn");
+        Click("levelBtn");
+        Wait(1.1f);
+        Assert.Equal(sky, weather.cam.backgroundColor);
     }
 
     [Fact]
