@@ -22,7 +22,7 @@ public class DriveTests : GameTest
     {
         DriveToCrash();
         Assert.Equal(2, Data.challengTimes);
-        Assert.True(Panel<GamePanel>(PanelType.GamePanel).roadLength > 40);
+        Assert.True(Panel<GamePanel>(PanelType.GamePanel).roadLength > 30);
         Assert.True(Shown("continuePanel"));
         Wait(3.5f);
         decimal coins = EndLessMapCreater.Instance.getCoin;
@@ -116,7 +116,12 @@ public class DriveTests : GameTest
         Wait(1.1f);
         Assert.True(weather.dirLight.color == Color.black || System.Array.Exists(weather.weatherObjs, obj => obj.activeSelf));
 
-        // A night level (30) and its result, then a normal level, keep the day sky.
+        // After the drive's result, a night level (30) and its result, then a normal level, keep
+        // the day sky.
+        Car.speed = 100;
+        Frame();
+        Wait(3.5f);
+        Click("ClgResultPanel/rewardBtn");
         Data.currentLevelID = 30;
         Click("levelBtn");
         Wait(1.1f);

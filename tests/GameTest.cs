@@ -21,6 +21,8 @@ public abstract class GameTest
         {
             type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
+        // The same roads, coins and weathers in every run.
+        typeof(UnityEngine.Random).GetField("rng", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Random(1));
         GameData.SoundOpen = 0;
         TJApp.channel = "";
         Input.mouseHeld = false;
