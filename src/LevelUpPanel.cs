@@ -54,9 +54,7 @@ public class LevelUpPanel : BasePanel
     {
         if (gameObject.activeInHierarchy)
         {
-            string temp = string.Empty;
-            temp = MyExtension.FormatNum((decimal)coinnum, 2);
-            coinTxt.text = temp;
+            coinTxt.text = MyExtension.FormatNum((decimal)coinnum, 2);
         }
     }
 
@@ -202,15 +200,10 @@ public class LevelUpPanel : BasePanel
 
 
     private string NumToString(decimal num){
-        string temp = string.Empty;
-        temp = MyExtension.FormatNum(num, 2);
-        return temp;
+        return MyExtension.FormatNum(num, 2);
     }
 
     private string NumToString(double num){
-        string temp = string.Empty;
-        temp = MyExtension.FormatNum((decimal)num, 2);
-        return temp;
-
+        return MyExtension.FormatNum((decimal)num, 2);
     }
 }

@@ -84,15 +84,11 @@ public class ShopCarItem : MonoBehaviour
     }
           string NumToString(decimal num)
     {
-        string format = string.Empty;
-        format = MyExtension.FormatNum(num, 2);
-        return format;
+        return MyExtension.FormatNum(num, 2);
     }
     string NumToString(double num)
     {
-        string format = string.Empty;
-        format = MyExtension.FormatNum((decimal)num, 2);
-        return format;
+        return MyExtension.FormatNum((decimal)num, 2);
     }
 
     /// <summary>
