@@ -139,7 +139,7 @@ public class ClgResultPanel : BasePanel
         rewardDiamondNum = 0;
         rewardCoinNum = 0;
         roadData data = Table<roadData>.Find(GameData.Instance.currentLevelID);
-        if (data != null) { rewardDiamondNum = (decimal)data.diamonds; }
+        if (data != null) { rewardDiamondNum = data.diamonds; }
         rewardBtn.gameObject.SetActive(true);
         GameController.Instance.AdObjActive(doubleBtn.gameObject);
 
