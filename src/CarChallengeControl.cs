@@ -191,8 +191,8 @@ public class CarChallengeControl : MonoBehaviour
             case WeatherType.normal:SetLight(false);UpdateWeather(0,true);break;
             case WeatherType.night:SetLightState(true);UpdateWeather(0, true); break;
             case WeatherType.rain:SoundControl.Instance.PlaySoundWeatherBG("sound_water",1); SetLight(false); UpdateWeather(0, false); break;
-            case WeatherType.snow: ; SoundControl.Instance.PlaySoundWeatherBG("sound_wind", 1); SetLight(false); UpdateWeather(1, false); break;
-            case WeatherType.wind: ; SoundControl.Instance.PlaySoundWeatherBG("sound_wind", 1); SetLight(false); UpdateWeather(2, false); break;
+            case WeatherType.snow: SoundControl.Instance.PlaySoundWeatherBG("sound_wind", 1); SetLight(false); UpdateWeather(1, false); break;
+            case WeatherType.wind: SoundControl.Instance.PlaySoundWeatherBG("sound_wind", 1); SetLight(false); UpdateWeather(2, false); break;
             default:break;
         }
     }
