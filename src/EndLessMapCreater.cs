@@ -73,7 +73,7 @@ public class EndLessMapCreater : MonoBehaviour
 
     public decimal getCoin;
     public decimal getDiamond;
-    public void TestCreate()
+    public void CreateMap()
     {
         this.getCoin = 0;
         this.getDiamond = 0;

@@ -90,7 +90,7 @@ public class MainPanel : BasePanel
         GameController.Instance.gameModel = GameModel.Infinite;
         EndLessMapCreater creater = EndLessMapCreater.Instance;
         creater.carChallenge.InitLight(creater.carRoot.GetComponent<CarController>().carLight);
-        creater.TestCreate();
+        creater.CreateMap();
         UIManager.Instance.GetPanel(PanelType.GamePanel).OnEnter();
     }
 }
